@@ -1,4 +1,3 @@
-using Intel.Unite.Common.Utilities;
 using System;
 
 namespace ZalreDor
