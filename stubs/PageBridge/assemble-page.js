@@ -15,4 +15,4 @@ const page = read(...source, 'HtmlContent.html')
     .split('{JqueryJS}').join(read('node_modules', 'jquery', 'dist', 'jquery.min.js'));
 const bridge = '<script type="text/javascript">' + read('stubs', 'PageBridge', 'page-bridge.js') + '</script>';
 
-process.stdout.write(page.replace('<head>', '<head>\n' + bridge));
+process.stdout.write(page.replace('</head>', bridge + '\n</head>'));

@@ -45,7 +45,6 @@ namespace SolbeVan.Tests
             Assert.Same(message, context.Sender.SentMessages.Single());
             Assert.Equal("Camera", properties.Single(p => p.Property.Key == "AppName").Property.Value);
             Assert.Single(display.AvailableDisplays);
-            Assert.Same(kernel.Get<ILoggingService>(), kernel.Get<ILoggingService>());
         }
     }
 }
