@@ -349,6 +349,8 @@ namespace ZalreDor
                 // calling ShowQuickAccessControlIcon first.
                 var iconViewControlModel = (QuadeRiaQuickAccessIconViewModel)_quickAccessControlIcon.DataContext;
                 appVm.AppTerminated += iconViewControlModel.OnAppTerminated;
+                appVm.DeallocateView += iconViewControlModel.AppTerminatedHandler;
+                appVm.ClosePresentationArea += iconViewControlModel.AppTerminatedHandler;
                 appVm.ControlIdentifier = identifierGuid;
                 // Setting the delegate to null first drops handlers bound to an earlier
                 // AppViewModel, so closing from the icon reaches only the current one.

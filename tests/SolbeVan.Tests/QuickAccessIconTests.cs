@@ -29,6 +29,23 @@ namespace SolbeVan.Tests
         }
 
         [Fact]
+        public void AfterTheViewClosesElsewhereAClientsOpenOpensItAgain()
+        {
+            Hub.Load("AppName", "Camera", "AppWindowCaption", "Camera window");
+            var icon = new QuadeRiaQuickAccessIconViewModel();
+            int shown = 0;
+            icon.ShowPresentationArea += (sender, e) => shown++;
+
+            icon.LaunchApp();
+            icon.AppTerminatedHandler(null, EventArgs.Empty);
+            Assert.Equal("Launch Camera", icon.Action);
+            icon.LaunchApp();
+
+            Assert.Equal(2, shown);
+            Assert.Equal("Stop Camera", icon.Action);
+        }
+
+        [Fact]
         public void WithoutCaptionOrClassStopKillsTheShutdownSequence()
         {
             string name = "qr" + Guid.NewGuid().ToString("N").Substring(0, 8);
