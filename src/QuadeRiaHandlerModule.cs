@@ -171,11 +171,12 @@ namespace ZalreDor
                 var resourceName = "ZalreDor.Images.menu-icon.png";
 
                 using (var ms = new MemoryStream())
+                using (var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName))
                 {
                     // If the resource is missing, the null-conditional call yields a null task.
                     // Awaiting it throws NullReferenceException, which the catch below turns into
                     // a null result.
-                    await Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName)?.CopyToAsync(ms);
+                    await stream?.CopyToAsync(ms);
                     return ms.ToArray();
                 }
             }
@@ -777,7 +778,7 @@ namespace ZalreDor
         /// <inheritdoc />
         public override void IncomingMessage(Intel.Unite.Common.Command.Message message)
         {
-            _loggingService.LogMessage(_moduleInfo.Id, LogLevel.Debug, _moduleInfo.Name, message.Data.ToString());
+            _loggingService.LogMessage(_moduleInfo.Id, LogLevel.Debug, _moduleInfo.Name, message.Data == null ? "No message data" : Encoding.UTF8.GetString(message.Data));
             try
             {
                 var messageString = Encoding.UTF8.GetString(message.Data);

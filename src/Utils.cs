@@ -25,8 +25,10 @@ namespace ZalreDor
         {
             try
             {
-                StreamReader reader = new StreamReader(Assembly.GetExecutingAssembly().GetManifestResourceStream(name), encoding);
-                return reader.ReadToEnd();
+                using (StreamReader reader = new StreamReader(Assembly.GetExecutingAssembly().GetManifestResourceStream(name), encoding))
+                {
+                    return reader.ReadToEnd();
+                }
             }
             catch (Exception)
             {
@@ -42,10 +44,12 @@ namespace ZalreDor
             {
                 // Names must be fully qualified manifest names. A wrong name gives a null stream,
                 // and the CopyTo below throws into the catch.
-                System.IO.Stream strm = System.Reflection.Assembly.GetExecutingAssembly ().GetManifestResourceStream(name);
-                MemoryStream ms = new MemoryStream ();
-                strm.CopyTo(ms);
-                return ms.ToArray();
+                using (System.IO.Stream strm = System.Reflection.Assembly.GetExecutingAssembly ().GetManifestResourceStream(name))
+                {
+                    MemoryStream ms = new MemoryStream ();
+                    strm.CopyTo(ms);
+                    return ms.ToArray();
+                }
             } 
             catch (System.Exception ) 
             {
@@ -69,9 +73,12 @@ namespace ZalreDor
             try
             {
                 var resourceStream = Application.GetResourceStream(resource);
-                var ms = new MemoryStream();
-                resourceStream.Stream.CopyTo(ms);
-                data = ms.ToArray();
+                using (var stream = resourceStream.Stream)
+                {
+                    var ms = new MemoryStream();
+                    stream.CopyTo(ms);
+                    data = ms.ToArray();
+                }
             }
             catch (Exception ex)
             {

@@ -99,7 +99,7 @@ namespace ZalreDor.ViewModels
         }
 
         /// <summary>
-        /// Killing only happens when _isCreated is true, and this class never sets it.
+        /// Kills the child that AppLaunch tracked, where it is still tracked and running.
         /// </summary>
         public virtual void Dispose(bool disposing)
         {
@@ -107,7 +107,7 @@ namespace ZalreDor.ViewModels
             {
                 if (disposing)
                 {
-                    if (_isCreated && !_childp.HasExited)
+                    if (_isCreated && _childp != null && !_childp.HasExited)
                     {
                         _childp.Kill();
                     }
@@ -117,14 +117,17 @@ namespace ZalreDor.ViewModels
         }
 
         /// <summary>
-        /// Routes termination through the toggle. If the flag is already false, that toggle
-        /// launches the app again.
+        /// Routes termination through the toggle, which closes the presentation area, while the
+        /// app is marked running. If the flag is already false, there is nothing left to close.
         /// </summary>
         public void OnAppTerminated(object sender, EventArgs eventArgs)
         {
             string id = this.ControlIdentifier.ToString();
             _loggingService.LogMessage(ControlIdentifier, LogLevel.Debug, "QuadeRiaQuickAccessIcon", "Entered OnAppTerminated.  this.ControlIdentifier = " + id);
+            if (_applicationRunning)
+            {
                 LaunchCloseAppCommandExecute(null);
+            }
         }
 
         /// <summary>
@@ -245,13 +248,14 @@ namespace ZalreDor.ViewModels
                         int exit = p.ExitCode;
                         _loggingService.LogMessage(ControlIdentifier, LogLevel.Debug, "QuadeRiaQuickAccessIcon", "exit code: " + exit);
 
-                        // Single throws if no process or more than one has this name, and that is
-                        // logged by the catch. Because of this, _childp is never null on the next
-                        // line.
-                        _childp = Process.GetProcessesByName (Path.GetFileNameWithoutExtension (_appPath)).Single (ps => ps.Id != 0);
+                        // The newest process with this name is the one just launched. First throws
+                        // if none has this name, and that is logged by the catch. Because of this,
+                        // _childp is never null on the next line.
+                        _childp = Process.GetProcessesByName (Path.GetFileNameWithoutExtension (_appPath)).OrderByDescending (ps => ps.StartTime).First (ps => ps.Id != 0);
 
                         if (_childp != null)
                         {
+                            _isCreated = true;
                             _loggingService.LogMessage(ControlIdentifier, LogLevel.Debug, "QuadeRiaQuickAccessIcon", "_childp found, handle = " + (int)_childp.Handle);
                         }
                     }

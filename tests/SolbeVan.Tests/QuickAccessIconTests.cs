@@ -26,6 +26,12 @@ namespace SolbeVan.Tests
             icon.LaunchCloseAppCommand.Execute(null);
             Assert.Equal(icon.ControlIdentifier, closed?.ControlIdentifier);
             Assert.Equal("Launch Camera", icon.Action);
+
+            // The app's exit, reported after the view has closed, opens nothing again.
+            shown = null;
+            icon.OnAppTerminated(null, EventArgs.Empty);
+            Assert.Null(shown);
+            Assert.Equal("Launch Camera", icon.Action);
         }
 
         [Fact]
