@@ -16,10 +16,10 @@ namespace ZalreDor.Services
         {
             return new ModuleInfo
             {
-                Description = "Intel Unite® Plugin for Hover Camera Flex11",
-                Copyright = "Example Corporation 2017",
-                Id = Guid.Parse("3dd22c5f-7c1f-44e0-a3c1-3e4702c7b587"),
-                Name = "QuadeRia Flex Plugin",
+                Description = ModuleConstants.Description,
+                Copyright = ModuleConstants.Copyright,
+                Id = Guid.Parse(ModuleConstants.ModuleId),
+                Name = ModuleConstants.Name,
                 SupportedPlatforms = ModuleSupportedPlatform.Windows | ModuleSupportedPlatform.Windows32
             };
         }
@@ -28,9 +28,9 @@ namespace ZalreDor.Services
         {
             ModuleManifest moduleManifest = new ModuleManifest
             {
-                EntryPoint = "SolbeVan.dll",
+                EntryPoint = ModuleConstants.ModuleEntryPoint,
                 Owner = UniteModuleOwner.Intel,
-                Description = new MultiLanguageString("QuadeRia Flex Plugin"),
+                Description = new MultiLanguageString(ModuleConstants.Name),
                 Files = new ManifestOsSet()
             };
             // Files only has a Windows set, matching the Windows-only SupportedPlatforms in
@@ -38,12 +38,10 @@ namespace ZalreDor.Services
             moduleManifest.Files.Windows = ModuleConstants.ModuleFiles;
             // Empty collection, not null, so code that reads the manifest can enumerate it.
             moduleManifest.Installers = new Collection<ManifestInstaller>();
-            // Same value as ModuleConstants.ManifestMinimumUniteVersion, written out again here.
-            moduleManifest.MinimumUniteVersion = new Version("4.0.0.0");
-            moduleManifest.ModuleId = Guid.Parse("3dd22c5f-7c1f-44e0-a3c1-3e4702c7b587");
-            // Same value as ModuleVersions.Version; change the two together.
-            moduleManifest.ModuleVersion = new Version("1.0.0.4");
-            moduleManifest.Name = new MultiLanguageString("QuadeRia Flex Plugin");
+            moduleManifest.MinimumUniteVersion = new Version(ModuleConstants.ManifestMinimumUniteVersion);
+            moduleManifest.ModuleId = Guid.Parse(ModuleConstants.ModuleId);
+            moduleManifest.ModuleVersion = new Version(ModuleVersions.Version);
+            moduleManifest.Name = new MultiLanguageString(ModuleConstants.Name);
             // The hub offers these settings for editing; each DefaultValue is a string, including
             // the numeric delay, which is converted with ToString.
             moduleManifest.Settings = new Collection<ConfigurationSetting>
@@ -54,7 +52,7 @@ namespace ZalreDor.Services
                     // from any code that reads it by this name.
                     KeyName = "AppName",
                     Type = ConfigurationSettingType.String,
-                    DefaultValue = "QuadeRia",
+                    DefaultValue = ModuleConstants.AppName,
                     Name = new MultiLanguageString("Application Name"),
                     Description = new MultiLanguageString("This is the name of the configured application."),
                     UnitType = new MultiLanguageString(),
@@ -66,7 +64,7 @@ namespace ZalreDor.Services
                 {
                     KeyName = "HubIconTitle",
                     Type = ConfigurationSettingType.String,
-                    DefaultValue = "Use QuadeRia",
+                    DefaultValue = ModuleConstants.HubIconTitle,
                     Name = new MultiLanguageString("Hub Icon Title"),
                     Description = new MultiLanguageString("Displays above the icon on the Intel Unite® Hub that launches the plugin."),
                     UnitType = new MultiLanguageString(),

@@ -1,3 +1,4 @@
+using ZalreDor.Constants;
 using ZalreDor.Interfaces;
 using ZalreDor.Static;
 using ZalreDor.Utility;
@@ -61,17 +62,16 @@ namespace ZalreDor.ViewModels
             _loggingService = kernel.Get<ILoggingService>();
             _configurationService = kernel.Get<IConfigurationService>();
 
-            // This GUID must match the module identifier used in the launcher path in AppLaunch.
-            List<ConfigurationProperty> properties = _configurationService.GetModuleProperties(System.Guid.Parse("3dd22c5f-7c1f-44e0-a3c1-3e4702c7b587"));
+            List<ConfigurationProperty> properties = _configurationService.GetModuleProperties(Guid.Parse(ModuleConstants.ModuleId));
             ConfigurationProperty configurationPropertyAppName = properties.FirstOrDefault(p => p.Property.Key.Equals("AppName"));
-            _appNameText = configurationPropertyAppName == null ? "QuadeRia" : configurationPropertyAppName.Property.Value;
+            _appNameText = configurationPropertyAppName == null ? ModuleConstants.AppName : configurationPropertyAppName.Property.Value;
             _actionText = "Launch " + _appNameText;
 
             ConfigurationProperty configurationPropertyIconName = properties.FirstOrDefault(p => p.Property.Key.Equals("HubIconTitle"));
-            _iconNameText = configurationPropertyIconName == null ? "Use QuadeRia" : configurationPropertyIconName.Property.Value;
+            _iconNameText = configurationPropertyIconName == null ? ModuleConstants.HubIconTitle : configurationPropertyIconName.Property.Value;
 
             ConfigurationProperty configurationPropertyAppPath = properties.FirstOrDefault(p => p.Property.Key.Equals("AppPath"));
-            _appPath = configurationPropertyAppPath == null ? @"C:\Program Files (x86)\QuadeRia Flex11_v4\VisualPresenter.exe" : configurationPropertyAppPath.Property.Value;
+            _appPath = configurationPropertyAppPath == null ? ModuleConstants.HostedApplicationExeName : configurationPropertyAppPath.Property.Value;
 
             ConfigurationProperty configurationPropertyAppWindowCaption = properties.FirstOrDefault(p => p.Property.Key.Equals("AppWindowCaption"));
             String appWindowCaption = configurationPropertyAppWindowCaption == null ? string.Empty : configurationPropertyAppWindowCaption.Property.Value;
@@ -217,7 +217,7 @@ namespace ZalreDor.ViewModels
                     // exited.
                     if (_childp == null || _childp.HasExited)
                     {
-                        string appLauncherPath = String.Format(@"C:\ProgramData\Intel\Intel Unite\Hub\current\FeatureModules\{0}\AppLauncher.exe", "3dd22c5f-7c1f-44e0-a3c1-3e4702c7b587");
+                        string appLauncherPath = String.Format(@"C:\ProgramData\Intel\Intel Unite\Hub\current\FeatureModules\{0}\AppLauncher.exe", ModuleConstants.ModuleId);
                         _loggingService.LogMessage(ControlIdentifier, LogLevel.Debug, "QuadeRiaQuickAccessIcon", "appLauncherPath: |" + appLauncherPath + "|");
 
                         ProcessStartInfo startInfo = new ProcessStartInfo()
