@@ -60,9 +60,9 @@ namespace ZalreDor
         /// </summary>
         private string _html = "<!DOCTYPE html><html><head><title>Error</title><script type='text/javascript'>window.onload=function(){alert();}</script></head><body onclick='alert()'><div>If you're reading this, something went wrong.</div></body></html>";
 
-        private UniteImage _authUserControl;
+        private UniteImage _authBanner;
 
-        private UniteImage _statusUserControl;
+        private UniteImage _statusBanner;
 
         private UI.QuadeRiaQuickAccessControl _quickAccessControl;
 
@@ -304,8 +304,8 @@ namespace ZalreDor
             {
                 // Allocation is asynchronous. The dictionaries are filled later, in the callbacks,
                 // once the hub reports success.
-                AllocatedControl(_quickAccessControlIcon, allocationInfoQuickAccessIcon, AllocateCallBackQuickAccessIcon);
-                AllocatedControl(_quickAccessControl, allocationInfoQuickAccess, AllocateCallBackQuickAccess);
+                AllocateControl(_quickAccessControlIcon, allocationInfoQuickAccessIcon, AllocateCallBackQuickAccessIcon);
+                AllocateControl(_quickAccessControl, allocationInfoQuickAccess, AllocateCallBackQuickAccess);
             }
             catch (Exception exception)
             {
@@ -348,29 +348,29 @@ namespace ZalreDor
                 appVm.UpdateStatusView += UpdateStatusView;
                 // This depends on _quickAccessControlIcon already existing, which Load ensures by
                 // calling ShowQuickAccessControlIcon first.
-                var iconViewControlModel = (QuadeRiaQuickAccessIconViewModel)_quickAccessControlIcon.DataContext;
-                appVm.AppTerminated += iconViewControlModel.OnAppTerminated;
-                appVm.DeallocateView += iconViewControlModel.AppTerminatedHandler;
-                appVm.ClosePresentationArea += iconViewControlModel.AppTerminatedHandler;
+                var quickAccessIconViewModel = (QuadeRiaQuickAccessIconViewModel)_quickAccessControlIcon.DataContext;
+                appVm.AppTerminated += quickAccessIconViewModel.OnAppTerminated;
+                appVm.DeallocateView += quickAccessIconViewModel.AppTerminatedHandler;
+                appVm.ClosePresentationArea += quickAccessIconViewModel.AppTerminatedHandler;
                 appVm.ControlIdentifier = identifierGuid;
                 // Setting the delegate to null first drops handlers bound to an earlier
                 // AppViewModel, so closing from the icon reaches only the current one.
-                iconViewControlModel.ClosePresentationArea = null;
-                iconViewControlModel.ClosePresentationArea += (sender, eventArgs) =>
+                quickAccessIconViewModel.ClosePresentationArea = null;
+                quickAccessIconViewModel.ClosePresentationArea += (sender, eventArgs) =>
                 {
                     appVm.DeallocateCommand.Execute(sender);
                 };
                 appVm.ClosePresentationArea += OnDeAllocateViewAppControl;
                 // The banners take the group Guid as their image Id, so later image updates and
                 // deallocations use the same key.
-                _authUserControl = BytesHelper.SetImageFromResource(identifierGuid, UniteImageType.Banner, "ZalreDor.Images.business-user.png", Assembly.GetExecutingAssembly());
-                _statusUserControl = BytesHelper.SetImageFromResource(identifierGuid, UniteImageType.Banner, "ZalreDor.Images.bluetooth-icon.png", Assembly.GetExecutingAssembly());
+                _authBanner = BytesHelper.SetImageFromResource(identifierGuid, UniteImageType.Banner, "ZalreDor.Images.business-user.png", Assembly.GetExecutingAssembly());
+                _statusBanner = BytesHelper.SetImageFromResource(identifierGuid, UniteImageType.Banner, "ZalreDor.Images.bluetooth-icon.png", Assembly.GetExecutingAssembly());
             });
 
             // The presentation view, the PermanentPin status and the Slider auth view share one
             // Tag. This lets the callbacks file each result under the same key in its own
             // dictionary.
-            var allocationInfo = new HubAllocationInfo
+            var allocationInfoAppControl = new HubAllocationInfo
             {
                 PhysicalDisplay = availablePrimaryDisplay,
                 ModuleOwnerId = ModuleInfo.Id,
@@ -378,7 +378,7 @@ namespace ZalreDor
                 FriendlyName = "Presentation View",
                 Tag = identifierGuid
             };
-            var allocationInfoAppControl = new HubAllocationInfo
+            var allocationInfoStatusControl = new HubAllocationInfo
             {
                 PhysicalDisplay = availablePrimaryDisplay,
                 ModuleOwnerId = ModuleInfo.Id,
@@ -397,11 +397,11 @@ namespace ZalreDor
 
             try
             {
-                AllocatedControl(_appControl, allocationInfo, AllocateCallBackAppControl);
+                AllocateControl(_appControl, allocationInfoAppControl, AllocateCallBackAppControl);
                 // Banner images are passed to the hub as UniteImage objects, not as a WPF
-                // contract. Only FrameworkElements go through AllocatedControl.
-                _hubDisplayService.AllocateUiInHubDisplayAsync(_authUserControl, allocationInfoAuthControl, AllocateCallBackAuth);
-                _hubDisplayService.AllocateUiInHubDisplayAsync(_statusUserControl, allocationInfoAppControl, AllocateCallBackStatus);
+                // contract. Only FrameworkElements go through AllocateControl.
+                _hubDisplayService.AllocateUiInHubDisplayAsync(_authBanner, allocationInfoAuthControl, AllocateCallBackAuth);
+                _hubDisplayService.AllocateUiInHubDisplayAsync(_statusBanner, allocationInfoStatusControl, AllocateCallBackStatus);
             }
             catch (Exception exception)
             {
@@ -437,9 +437,9 @@ namespace ZalreDor
         /// Configures and Allocates UI Control into HUB.
         /// </summary>
         /// <param name="userControl">User control.</param>
-        /// <param name="allInfo">All info.</param>
+        /// <param name="allocationInfo">Allocation info.</param>
         /// <param name="callBack">Call back.</param>
-        private void AllocatedControl(FrameworkElement userControl, HubAllocationInfo allInfo, Action<HubAllocationResult> callBack)
+        private void AllocateControl(FrameworkElement userControl, HubAllocationInfo allocationInfo, Action<HubAllocationResult> callBack)
         {
             _loggingService.LogMessage(_moduleInfo.Id, LogLevel.Info, _moduleInfo.Name, "Allocation as ModuleProxyImplementation.ModuleProxyRemote " + userControl.GetType());
             // CreateContract wraps the WPF element so the hub can host it across its boundary. Raw
@@ -447,7 +447,7 @@ namespace ZalreDor
             var marshalNativeHandleContract = CreateContract(userControl);
             // The hub reports the outcome only through callBack. Nothing is recorded in this class
             // until then.
-            _hubDisplayService.AllocateUiInHubDisplayAsync(marshalNativeHandleContract, allInfo, callBack, null, false, false);
+            _hubDisplayService.AllocateUiInHubDisplayAsync(marshalNativeHandleContract, allocationInfo, callBack, null, false, false);
         }
 
         /// <summary>
@@ -655,11 +655,11 @@ namespace ZalreDor
                 }
 
                 //Close QuickAccess Menu
-                var availableDisplay = _dictionaryQuickAccess[parameterControl.ControlIdentifier];
+                var quickAccessView = _dictionaryQuickAccess[parameterControl.ControlIdentifier];
 
-                if (availableDisplay != null)
+                if (quickAccessView != null)
                 {
-                    _hubDisplayService.CloseMenu(availableDisplay.HubAllocationInfo.PhysicalDisplay.Id);
+                    _hubDisplayService.CloseMenu(quickAccessView.HubAllocationInfo.PhysicalDisplay.Id);
                 }
             }
         }
@@ -671,14 +671,14 @@ namespace ZalreDor
         {
             // This cast runs before the type check, so a sender of another type throws here
             // instead of being skipped.
-            var quickAccessIconViewModel = (QuadeRiaQuickAccessViewModel)sender;
+            var quickAccessViewModel = (QuadeRiaQuickAccessViewModel)sender;
             if (sender is QuadeRiaQuickAccessViewModel)
             {
-                var availableDisplay = _dictionaryQuickAccess[quickAccessIconViewModel.ControlIdentifier];
+                var quickAccessView = _dictionaryQuickAccess[quickAccessViewModel.ControlIdentifier];
 
-                if (availableDisplay != null)
+                if (quickAccessView != null)
                 {
-                    _hubDisplayService.CloseMenu(availableDisplay.HubAllocationInfo.PhysicalDisplay.Id);
+                    _hubDisplayService.CloseMenu(quickAccessView.HubAllocationInfo.PhysicalDisplay.Id);
                 }
             }
         }

@@ -44,10 +44,10 @@ namespace ZalreDor
             {
                 // Names must be fully qualified manifest names. A wrong name gives a null stream,
                 // and the CopyTo below throws into the catch.
-                using (System.IO.Stream strm = System.Reflection.Assembly.GetExecutingAssembly ().GetManifestResourceStream(name))
+                using (System.IO.Stream stream = System.Reflection.Assembly.GetExecutingAssembly ().GetManifestResourceStream(name))
                 {
                     MemoryStream ms = new MemoryStream ();
-                    strm.CopyTo(ms);
+                    stream.CopyTo(ms);
                     return ms.ToArray();
                 }
             } 

@@ -20,9 +20,9 @@ namespace ZalreDor.Constants
         public const string Vendor = @"Example Corporation";
         public const string ModuleEntryPoint = @"SolbeVan.dll";
         /// <summary>
-        /// Default for the AppPath setting: a full path to the executable, not only its name.
+        /// Default for the AppPath setting: the full path to the executable.
         /// </summary>
-        public const string HostedApplicationExeName = @"C:\Program Files (x86)\QuadeRia Flex11_v4\VisualPresenter.exe";
+        public const string HostedApplicationExePath = @"C:\Program Files (x86)\QuadeRia Flex11_v4\VisualPresenter.exe";
         public const string HostedApplicationPureName = @"QuadeRia";
         /// <summary>
         /// Default for AppWindowCaption; the description of that setting tells administrators to

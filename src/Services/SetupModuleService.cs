@@ -76,7 +76,7 @@ namespace ZalreDor.Services
                 {
                     KeyName = "AppPath",
                     Type = ConfigurationSettingType.String,
-                    DefaultValue = ModuleConstants.HostedApplicationExeName,
+                    DefaultValue = ModuleConstants.HostedApplicationExePath,
                     Name = new MultiLanguageString("Application Path"),
                     Description = new MultiLanguageString("This is the full folder path and executable file name of the program that is to be launched and overlaid in this Intel Unite® plugin"),
                     UnitType = new MultiLanguageString(),

@@ -69,7 +69,7 @@ namespace ZalreDor.ViewModels
             _configurationService = kernel.Get<IConfigurationService>();
 
             List<ConfigurationProperty> properties = _configurationService.GetModuleProperties(ModuleId);
-            AppPath = Setting(properties, "AppPath") ?? ModuleConstants.HostedApplicationExeName;
+            AppPath = Setting(properties, "AppPath") ?? ModuleConstants.HostedApplicationExePath;
             AppWindowCaption = Setting(properties, "AppWindowCaption") ?? ModuleConstants.HostedApplicationWindowCaption;
             AppWindowClass = Setting(properties, "AppWindowClass") ?? string.Empty;
             AppLoadDelayMilliseconds = int.TryParse(Setting(properties, "AppLoadDelayMilliseconds"), out int delay) ? delay : ModuleConstants.ApplicationLoadingDelayMilliseconds;

@@ -45,7 +45,7 @@ namespace ZalreDor.ViewModels
 
         /// <summary>
         /// The finalizer calls the public Dispose, which calls Dispose(true). Finalization
-        /// therefore takes the disposing branch, and that touches _childp.
+        /// therefore takes the disposing branch, and that touches _childProcess.
         /// </summary>
         ~QuadeRiaQuickAccessIconViewModel()
         {
@@ -71,7 +71,7 @@ namespace ZalreDor.ViewModels
             _iconNameText = configurationPropertyIconName == null ? ModuleConstants.HubIconTitle : configurationPropertyIconName.Property.Value;
 
             ConfigurationProperty configurationPropertyAppPath = properties.FirstOrDefault(p => p.Property.Key.Equals("AppPath"));
-            _appPath = configurationPropertyAppPath == null ? ModuleConstants.HostedApplicationExeName : configurationPropertyAppPath.Property.Value;
+            _appPath = configurationPropertyAppPath == null ? ModuleConstants.HostedApplicationExePath : configurationPropertyAppPath.Property.Value;
 
             ConfigurationProperty configurationPropertyAppWindowCaption = properties.FirstOrDefault(p => p.Property.Key.Equals("AppWindowCaption"));
             String appWindowCaption = configurationPropertyAppWindowCaption == null ? string.Empty : configurationPropertyAppWindowCaption.Property.Value;
@@ -107,9 +107,9 @@ namespace ZalreDor.ViewModels
             {
                 if (disposing)
                 {
-                    if (_isCreated && _childp != null && !_childp.HasExited)
+                    if (_isCreated && _childProcess != null && !_childProcess.HasExited)
                     {
-                        _childp.Kill();
+                        _childProcess.Kill();
                     }
                 }
                 _isDisposed = true;
@@ -215,7 +215,7 @@ namespace ZalreDor.ViewModels
                 {
                     // Starts a new instance only when none is tracked or the tracked one has
                     // exited.
-                    if (_childp == null || _childp.HasExited)
+                    if (_childProcess == null || _childProcess.HasExited)
                     {
                         string appLauncherPath = String.Format(@"C:\ProgramData\Intel\Intel Unite\Hub\current\FeatureModules\{0}\AppLauncher.exe", ModuleConstants.ModuleId);
                         _loggingService.LogMessage(ControlIdentifier, LogLevel.Debug, "QuadeRiaQuickAccessIcon", "appLauncherPath: |" + appLauncherPath + "|");
@@ -250,13 +250,13 @@ namespace ZalreDor.ViewModels
 
                         // The newest process with this name is the one just launched. First throws
                         // if none has this name, and that is logged by the catch. Because of this,
-                        // _childp is never null on the next line.
-                        _childp = Process.GetProcessesByName (Path.GetFileNameWithoutExtension (_appPath)).OrderByDescending (ps => ps.StartTime).First (ps => ps.Id != 0);
+                        // _childProcess is never null on the next line.
+                        _childProcess = Process.GetProcessesByName (Path.GetFileNameWithoutExtension (_appPath)).OrderByDescending (ps => ps.StartTime).First (ps => ps.Id != 0);
 
-                        if (_childp != null)
+                        if (_childProcess != null)
                         {
                             _isCreated = true;
-                            _loggingService.LogMessage(ControlIdentifier, LogLevel.Debug, "QuadeRiaQuickAccessIcon", "_childp found, handle = " + (int)_childp.Handle);
+                            _loggingService.LogMessage(ControlIdentifier, LogLevel.Debug, "QuadeRiaQuickAccessIcon", "_childProcess found, handle = " + (int)_childProcess.Handle);
                         }
                     }
                 }
@@ -276,15 +276,15 @@ namespace ZalreDor.ViewModels
             }
             else
             {
-                // The configured sequence replaces tracking of _childp. Each named process gets
+                // The configured sequence replaces tracking of _childProcess. Each named process gets
                 // its first match killed, in the listed order, and then the method returns.
                 if (_shutdownSequence != null && _shutdownSequence.Length > 0 && _shutdownSequence.Any (s => !String.IsNullOrEmpty(s)))
                 {
-                    foreach (String process_name in _shutdownSequence)
+                    foreach (String processName in _shutdownSequence)
                     {
                         // Only the first process with each name is killed. Other instances stay
                         // running.
-                        Process p = Process.GetProcessesByName(process_name).FirstOrDefault(px => px.Id != 0);
+                        Process p = Process.GetProcessesByName(processName).FirstOrDefault(px => px.Id != 0);
                         if (p != null && !p.HasExited)
                         {
                             p.Kill();
@@ -293,23 +293,23 @@ namespace ZalreDor.ViewModels
                     return;
                 }
 
-                if (_childp == null)
+                if (_childProcess == null)
                 {
-                    _loggingService.LogMessage(ControlIdentifier, LogLevel.Debug, "QuadeRiaQuickAccessIcon", "in AppClose(), _childp is null.");
+                    _loggingService.LogMessage(ControlIdentifier, LogLevel.Debug, "QuadeRiaQuickAccessIcon", "in AppClose(), _childProcess is null.");
                 }
 
-                if (_childp != null && _childp.HasExited)
+                if (_childProcess != null && _childProcess.HasExited)
                 {
-                    _loggingService.LogMessage(ControlIdentifier, LogLevel.Debug, "QuadeRiaQuickAccessIcon", "in AppClose(), _childp handle = " + (int)_childp.Handle + ", and it has exited.");
+                    _loggingService.LogMessage(ControlIdentifier, LogLevel.Debug, "QuadeRiaQuickAccessIcon", "in AppClose(), _childProcess handle = " + (int)_childProcess.Handle + ", and it has exited.");
                 }
 
-                // Clears _childp after the kill so the next launch starts a new process.
-                if (_childp != null && !_childp.HasExited)
+                // Clears _childProcess after the kill so the next launch starts a new process.
+                if (_childProcess != null && !_childProcess.HasExited)
                 {
-                    _loggingService.LogMessage(ControlIdentifier, LogLevel.Debug, "QuadeRiaQuickAccessIcon", "in AppClose(), _childp handle = " + (int)_childp.Handle + ", and it has not exited.");
+                    _loggingService.LogMessage(ControlIdentifier, LogLevel.Debug, "QuadeRiaQuickAccessIcon", "in AppClose(), _childProcess handle = " + (int)_childProcess.Handle + ", and it has not exited.");
                     _loggingService.LogMessage(ControlIdentifier, LogLevel.Debug, "QuadeRiaQuickAccessIcon", "In AppClose, killing application process.");
-                     _childp.Kill();
-                    _childp = null;
+                     _childProcess.Kill();
+                    _childProcess = null;
                 }
             }
         }
@@ -347,7 +347,7 @@ namespace ZalreDor.ViewModels
         /// </summary>
         private bool _usePresentationArea = true;
 
-        Process _childp;
+        Process _childProcess;
         private bool _isCreated;
         private bool _isDisposed;
     }

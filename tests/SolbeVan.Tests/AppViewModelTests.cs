@@ -62,7 +62,7 @@ namespace SolbeVan.Tests
 
             Assert.Equal("/opt/camera/app", configured.AppPath);
             Assert.Equal(250, configured.AppLoadDelayMilliseconds);
-            Assert.Equal(ModuleConstants.HostedApplicationExeName, defaults.AppPath);
+            Assert.Equal(ModuleConstants.HostedApplicationExePath, defaults.AppPath);
             Assert.Equal(ModuleConstants.HostedApplicationWindowCaption, defaults.AppWindowCaption);
             Assert.Equal(string.Empty, defaults.AppWindowClass);
             Assert.Equal(ModuleConstants.ApplicationLoadingDelayMilliseconds, defaults.AppLoadDelayMilliseconds);
