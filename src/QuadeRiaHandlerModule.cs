@@ -492,9 +492,8 @@ namespace ZalreDor
             {
                 // Events that carry anything other than QuadeRiaEventArgs have no Guid to look up,
                 // so they are ignored.
-                if (eventArgs is QuadeRiaEventArgs)
+                if (eventArgs is QuadeRiaEventArgs quadeRiaEventArgs)
                 {
-                    var quadeRiaEventArgs = eventArgs as QuadeRiaEventArgs;
                     // The indexer throws KeyNotFoundException for a Guid that was never
                     // registered, for example when its allocation callback has not fired yet. The
                     // catch below logs it.
@@ -526,9 +525,8 @@ namespace ZalreDor
         {
             try
             {
-                if (eventArgs is QuadeRiaEventArgs)
+                if (eventArgs is QuadeRiaEventArgs quadeRiaEventArgs)
                 {
-                    var quadeRiaEventArgs = eventArgs as QuadeRiaEventArgs;
                     var oldView = dictionary[quadeRiaEventArgs.ControlIdentifier];
 
                     // The image carries the group Guid so the hub can match it to the view being

@@ -44,14 +44,14 @@ namespace ZalreDor
             {
                 // Names must be fully qualified manifest names. A wrong name gives a null stream,
                 // and the CopyTo below throws into the catch.
-                using (System.IO.Stream stream = System.Reflection.Assembly.GetExecutingAssembly ().GetManifestResourceStream(name))
+                using (Stream stream = Assembly.GetExecutingAssembly ().GetManifestResourceStream(name))
                 {
                     MemoryStream ms = new MemoryStream ();
                     stream.CopyTo(ms);
                     return ms.ToArray();
                 }
             } 
-            catch (System.Exception ) 
+            catch (Exception) 
             {
                 return new byte[0];
             }

@@ -36,7 +36,7 @@ namespace ZalreDor.Models
         /// </summary>
         public override string PrintObject()
         {
-            return string.Format("{0}", GetType().Name);
+            return GetType().Name;
         }
     }
 }

@@ -31,7 +31,7 @@ namespace ZalreDor.Models
 
         public override string PrintObject()
         {
-            return string.Format("{0}", GetType().Name);
+            return GetType().Name;
         }
     }
 }

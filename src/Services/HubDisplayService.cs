@@ -1,6 +1,7 @@
 using ZalreDor.Interfaces;
 using Intel.Unite.Common.Display;
 using Intel.Unite.Common.Display.Hub;
+using Intel.Unite.Common.Module.Common;
 using System;
 using System.Collections.ObjectModel;
 
@@ -44,7 +45,7 @@ namespace ZalreDor.Services
         /// The defaults match the interface declaration; both must be kept in step, because a call
         /// through the interface uses the interface's defaults.
         /// </summary>
-        public void AllocateUiInHubDisplayAsync(global::Intel.Unite.Common.Module.Common.MarshalNativeHandleContract uiElement, HubAllocationInfo hubAllocationInfo, Action<HubAllocationResult> allocateCallback, GetScreenShot getScreenShotDelegate = null, bool createAnnotationWindow = false, bool allowRemoteAnnotations = false)
+        public void AllocateUiInHubDisplayAsync(MarshalNativeHandleContract uiElement, HubAllocationInfo hubAllocationInfo, Action<HubAllocationResult> allocateCallback, GetScreenShot getScreenShotDelegate = null, bool createAnnotationWindow = false, bool allowRemoteAnnotations = false)
         {
             _hubDisplayManager.AllocateUiInHubDisplayAsync(uiElement, hubAllocationInfo, allocateCallback, getScreenShotDelegate, createAnnotationWindow, allowRemoteAnnotations);
         }

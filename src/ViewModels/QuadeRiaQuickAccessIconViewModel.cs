@@ -122,8 +122,7 @@ namespace ZalreDor.ViewModels
         /// </summary>
         public void OnAppTerminated(object sender, EventArgs eventArgs)
         {
-            string id = this.ControlIdentifier.ToString();
-            _loggingService.LogMessage(ControlIdentifier, LogLevel.Debug, "QuadeRiaQuickAccessIcon", "Entered OnAppTerminated.  this.ControlIdentifier = " + id);
+            _loggingService.LogMessage(ControlIdentifier, LogLevel.Debug, "QuadeRiaQuickAccessIcon", "Entered OnAppTerminated.  this.ControlIdentifier = " + ControlIdentifier);
             if (_applicationRunning)
             {
                 LaunchCloseAppCommandExecute(null);
@@ -139,7 +138,7 @@ namespace ZalreDor.ViewModels
 
             if (_applicationRunning)
             {
-                _loggingService.LogMessage(ControlIdentifier, LogLevel.Debug, "QuadeRiaQuickAccessIcon", string.Format("In TerminateApp(), setting _applicationRunning to false and calling ClosePresentationArea"));
+                _loggingService.LogMessage(ControlIdentifier, LogLevel.Debug, "QuadeRiaQuickAccessIcon", "In TerminateApp(), setting _applicationRunning to false and calling ClosePresentationArea");
                 _applicationRunning = false;
                 Action = "Launch " + _appNameText; AppClose();
             }
@@ -151,7 +150,7 @@ namespace ZalreDor.ViewModels
 
             if (!_applicationRunning)
             {
-                _loggingService.LogMessage(ControlIdentifier, LogLevel.Debug, "QuadeRiaQuickAccessIcon", string.Format("In LaunchApp(), setting _applicationRunning to true and calling AppLaunch."));
+                _loggingService.LogMessage(ControlIdentifier, LogLevel.Debug, "QuadeRiaQuickAccessIcon", "In LaunchApp(), setting _applicationRunning to true and calling AppLaunch.");
                 _applicationRunning = true;
                 Action = "Stop " + _appNameText; AppLaunch();
             }
@@ -163,7 +162,7 @@ namespace ZalreDor.ViewModels
         /// </summary>
         public void AppTerminatedHandler(object sender, EventArgs eventArgs)
         {
-            _loggingService.LogMessage(ControlIdentifier, LogLevel.Debug, "QuadeRiaQuickAccessIcon", string.Format("Entered AppTerminatedHandler.  _applicationRunning = " + _applicationRunning.ToString()));
+            _loggingService.LogMessage(ControlIdentifier, LogLevel.Debug, "QuadeRiaQuickAccessIcon", "Entered AppTerminatedHandler.  _applicationRunning = " + _applicationRunning.ToString());
             if (_applicationRunning)
             {
                 Action = "Launch " + _appNameText;
@@ -182,7 +181,7 @@ namespace ZalreDor.ViewModels
         /// </summary>
         private void LaunchCloseAppCommandExecute(object sender)
         {
-           _loggingService.LogMessage(ControlIdentifier, LogLevel.Debug, "QuadeRiaQuickAccessIcon", string.Format("In QuickAccess_Button_Click.  _applicationRunning = " + _applicationRunning.ToString()));
+           _loggingService.LogMessage(ControlIdentifier, LogLevel.Debug, "QuadeRiaQuickAccessIcon", "In QuickAccess_Button_Click.  _applicationRunning = " + _applicationRunning.ToString());
 
            Action = _applicationRunning ? "Launch " + _appNameText : "Stop " + _appNameText;
            _applicationRunning = !_applicationRunning;
@@ -193,7 +192,7 @@ namespace ZalreDor.ViewModels
            }
            else
            {
-                _loggingService.LogMessage(ControlIdentifier, LogLevel.Debug, "QuadeRiaQuickAccessIcon", string.Format("In QuickAccess_Button_Click.  Invoking ClosePresentationArea."));
+                _loggingService.LogMessage(ControlIdentifier, LogLevel.Debug, "QuadeRiaQuickAccessIcon", "In QuickAccess_Button_Click.  Invoking ClosePresentationArea.");
                 AppClose();
             }               
         }
@@ -245,8 +244,7 @@ namespace ZalreDor.ViewModels
                         p.WaitForExit();
 
                         // The exit code is only logged. Nothing branches on it.
-                        int exit = p.ExitCode;
-                        _loggingService.LogMessage(ControlIdentifier, LogLevel.Debug, "QuadeRiaQuickAccessIcon", "exit code: " + exit);
+                        _loggingService.LogMessage(ControlIdentifier, LogLevel.Debug, "QuadeRiaQuickAccessIcon", "exit code: " + p.ExitCode);
 
                         // The newest process with this name is the one just launched. First throws
                         // if none has this name, and that is logged by the catch. Because of this,
@@ -261,7 +259,7 @@ namespace ZalreDor.ViewModels
                     }
                 }
             }
-            catch (System.Exception e)
+            catch (Exception e)
             {
                 _loggingService.LogException(ControlIdentifier, "QuadeRiaQuickAccessIcon", "Exception in AppLaunch(): ", e);
             }
